@@ -1,0 +1,45 @@
+using System;
+using System.Collections.Generic;
+using System.Xml;
+using System.IO;
+namespace IxnoRa.XmlToAss {
+	using IxnoRa.SmfLibrary;
+	using IxnoRa.SmfToAssLibrary;
+	class Program {
+		static void Main(string[] args) {
+			try {
+				foreach (string son in args) {
+					MainProcess(son);
+				}
+			} catch(Exception e) {
+				Console.Error.WriteLine(e);
+				// Waits for a key press so the error stays visible when the console window would
+				// otherwise close; one failing file stops all remaining files.
+				System.Console.ReadLine();
+			}
+		}
+		static void MainProcess(string fileName) {
+			XmlDocument xmlDocument = new XmlDocument();
+			// No resolver, so external DTDs and entities are never fetched while loading.
+			xmlDocument.XmlResolver = null;
+			xmlDocument.Load(fileName);
+			XmlIO xmlIO = new IxnoRa.SmfToAssLibrary.XmlIO(xmlDocument);
+			// Distinct track numbers in first-seen order; the writer needs them all before any
+			// track is written.
+			List<int> channels = new List<int>();
+			foreach (IxnoRa.SmfToAssLibrary.XmledTimings.Track track in xmlIO) {
+				if (!channels.Contains(track.Number)) {
+					channels.Add(track.Number);
+				}
+			}
+			using (IxnoRa.SmfToAssLibrary.AssWriter assWriter = new IxnoRa.SmfToAssLibrary.AssWriter(xmlIO.Ranges, Path.ChangeExtension(fileName, ".ass"), xmlIO.Options, channels.ToArray())) {
+				foreach (IxnoRa.SmfToAssLibrary.XmledTimings.Track track in xmlIO) {
+					assWriter.WriteTrack(track);
+				}
+			}
+		}
+		
+		
+		
+	}
+}
