@@ -7,7 +7,6 @@ using IxnoRa.SmfToAssLibrary;
 using IxnoRa.SmfToAssLibrary.TimedLyrics;
 using IxnoRa.SmfToAssLibrary.XmledTimings;
 using IxnoRa.Utilities;
-using IxnoRa.Utilities.DiffUtilities;
 
 namespace IxnoRa.SmfToAss
 {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Xml;
 using System.IO;
 namespace IxnoRa.XmlToAss {
-	using IxnoRa.SmfLibrary;
+	using IxnoRa.SmfLibraries;
 	using IxnoRa.SmfToAssLibrary;
 	class Program {
 		static void Main(string[] args) {

@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Text;
 using IxnoRa.SmfLibraries;
-using IxnoRa.SmfLibraries.SmfEvents;
+using IxnoRa.SmfLibraries.Events;
 using IxnoRa.SmfToAssLibrary.XmledTimings;
 
 namespace IxnoRa.SmfToAssLibrary

@@ -11,5 +11,9 @@ namespace IxnoRa.Utilities
         None = 0,
         YContinuousIfXContinuous = 1,
         XContinuousIfYContinuous = 2,
+        /// <summary>
+        /// Equal runs are kept as the result's IsMatch nodes in any case.
+        /// </summary>
+        IncludeEquals = 4,
     }
 }

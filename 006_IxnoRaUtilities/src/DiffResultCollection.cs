@@ -19,7 +19,7 @@ namespace IxnoRa.Utilities
             // adds nothing, and empty items give Count zero.
             foreach (var item in items)
             {
-                foreach (var result in item.GetRoutes())
+                foreach (var result in item.GetRoute())
                 {
                     _results.Add(new DiffResult<T, U>(x, y, result));
                 }
