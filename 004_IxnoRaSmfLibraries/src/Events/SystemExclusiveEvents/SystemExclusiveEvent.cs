@@ -35,13 +35,6 @@ namespace IxnoRa.SmfLibraries.Events.SystemExclusiveEvents {
 			}
 
 			int length = reader.Read7BitEncodedBigEndianInt();
-
-			int lengthOfSizeData = 1;
-			for (long i = 0x80; length >= i; i <<= 7) {
-				lengthOfSizeData++;
-			}
-
-			length -= lengthOfSizeData;
 			byte[] data = reader.ReadBytes(length);
 
 			if (data.Length != length) {
