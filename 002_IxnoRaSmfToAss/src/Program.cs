@@ -125,7 +125,7 @@ namespace IxnoRa.SmfToAss
                         List<Pair<string, List<TimedLyric>>> correspondingParts = DiffResultToTimedStrings(result);
 
                         Console.WriteLine("\t\t出力中...");
-                        Track xml = new Track(trackNumber, correspondingParts);
+                        Track xml = new Track(trackNumber + 1, correspondingParts);
                         assWriter.WriteTrack(xml);
                         io.AddTrack(xml);
                     }

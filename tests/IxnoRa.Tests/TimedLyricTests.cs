@@ -1,0 +1,26 @@
+using System.Linq;
+using IxnoRa.SmfToAssLibrary.TimedLyrics;
+using Xunit;
+
+namespace IxnoRa.Tests
+{
+    public class TimedLyricTests
+    {
+        [Fact]
+        public void SyllablesAreTimedByTheirNotes()
+        {
+            byte[] track = Smf.Track(
+                // A lyric before its note; a note-on with velocity 0 ends it.
+                Smf.Lyric(0, "A"), Smf.NoteOn(0, 60, 100), Smf.NoteOn(240, 60, 0),
+                // A chord: only the release of the last key pressed ends the syllable.
+                Smf.Lyric(240, "B"), Smf.NoteOn(0, 64, 100), Smf.NoteOn(0, 67, 100), Smf.NoteOff(120, 64), Smf.NoteOff(120, 67),
+                // Whitespace-only text and a note without lyric are dropped.
+                Smf.Lyric(240, " "), Smf.NoteOn(0, 60, 100), Smf.NoteOff(240, 60),
+                Smf.NoteOn(240, 60, 100), Smf.NoteOff(240, 60));
+
+            TimedLyric[] lyrics = TimedLyricPerTrack.Create(Smf.Parse(Smf.File(0, 480, track)).Tracks[0]).ToArray();
+
+            Assert.Equal(new[] { "A 0-240", "B 480-720" }, lyrics.Select(l => l.Lyric + " " + l.StartTime + "-" + l.EndTime));
+        }
+    }
+}
