@@ -1,14 +1,17 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Security.Permissions;
 
 using IxnoRa.SmfLibraries;
+using IxnoRa.Utilities;
 
 namespace IxnoRa.SmfToAssLibrary
 {
     using TimedLyrics;
+    using XmledTimings;
 
     /// <summary>
-    /// Entry points that read a standard MIDI file and build its timed lyrics.
+    /// Entry points that read a standard MIDI file and write its timed lyrics as an ASS script.
     /// </summary>
     public static class Main
     {
@@ -26,23 +29,39 @@ namespace IxnoRa.SmfToAssLibrary
         /// </summary>
         public static void Process( FileInfo inputFile, FileInfo outputFile )
         {
-            // OpenWrite does not truncate, so bytes of a longer existing file past what is written
-            // would remain.
             using ( Stream inputStream = inputFile.OpenRead() )
-            using ( Stream outputStream = outputFile.OpenWrite() )
+            using ( Stream outputStream = outputFile.Create() )
             {
                 Process( inputStream, outputStream );
             }
         }
 
         /// <summary>
-        /// The timed lyrics are built here, but nothing is written to outputStream.
+        /// Each track with lyrics becomes one line of one unit a syllable; tracks are numbered
+        /// from 1. Disposing the writer closes outputStream.
         /// </summary>
         public static void Process( Stream inputStream, Stream outputStream )
         {
             SmfFile smfFile = new SmfFile( inputStream );
 
             TimedLyricPerFile timedLyrics = TimedLyricPerFile.Create( smfFile );
+
+            List<int> trackNumbers = new List<int>();
+            for ( int i = 0; i < timedLyrics.Count; i++ )
+                if ( timedLyrics[i].Count > 0 )
+                    trackNumbers.Add( i + 1 );
+
+            using ( AssWriter assWriter = new AssWriter( smfFile.Ranges, outputStream, trackNumbers.ToArray() ) )
+            {
+                foreach ( int trackNumber in trackNumbers )
+                {
+                    List<Pair<string, List<TimedLyric>>> units = new List<Pair<string, List<TimedLyric>>>();
+                    foreach ( TimedLyric timedLyric in timedLyrics[trackNumber - 1] )
+                        units.Add( new Pair<string, List<TimedLyric>>( timedLyric.Lyric, new List<TimedLyric> { timedLyric } ) );
+
+                    assWriter.WriteTrack( new Track( trackNumber, units ) );
+                }
+            }
         }
     }
 }
