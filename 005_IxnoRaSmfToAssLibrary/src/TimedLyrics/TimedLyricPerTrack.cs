@@ -132,11 +132,9 @@ namespace IxnoRa.SmfToAssLibrary.TimedLyrics
 
             base.Visit( smfTrack );
 
-            // The last syllable has no closing note, so it is added here with EndTime left at
-            // long.MaxValue.
-            if ( _currentLyric != null
-              && !string.IsNullOrEmpty( _currentLyric.Lyric ) )
-                _lyrics.Add( _currentLyric );//Could not be 'AddLyric()'
+            // A syllable that no note closed ends with the track, at its last event (End of Track).
+            if ( _currentLyric != null )
+                AddLyric( smfTrack.Events[smfTrack.Events.Length - 1].Tick );
 
             _currentLyric = null;
             _lastNoteOn = null;
