@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using IxnoRa.SmfLibraries.Events.MetaEvents;
 using IxnoRa.SmfLibraries.IO;
 
@@ -18,15 +19,16 @@ namespace IxnoRa.SmfLibraries {
 			keys.CopyTo(keyArray, 0);
 			values.CopyTo(valueArray, 0);
 
-			Array.Sort(keyArray, valueArray);
+			// OrderByは安定ソートなので、同じキーの要素は元の順のまま残る
+			int[] order = Enumerable.Range(0, keyArray.Length).OrderBy(i => keyArray[i]).ToArray();
 
 			keys.Clear();
-			foreach (K key in keyArray) {
-				keys.Add(key);
+			foreach (int i in order) {
+				keys.Add(keyArray[i]);
 			}
 			values.Clear();
-			foreach (V value in valueArray) {
-				values.Add(value);
+			foreach (int i in order) {
+				values.Add(valueArray[i]);
 			}
 		}
 
