@@ -100,7 +100,7 @@ namespace IxnoRa.SmfToAssLibrary.TimedLyrics
 
     /// <summary>
     /// Pairs each lyric meta event with the note that times it; a syllable closes at the matching
-    /// note-off, or at the next note-on at a different tick.
+    /// note-off, at the next note-on at a different tick, or at the next lyric once it has text.
     /// </summary>
     sealed class TimedLyricPerTrackVisitor : SmfEventVisitor
     {
@@ -145,7 +145,10 @@ namespace IxnoRa.SmfToAssLibrary.TimedLyrics
             base.Visit( lyricMetaEvent );
 
             // A lyric before any note-on opens its own syllable at the lyric's tick; otherwise the
-            // text replaces that of the syllable opened by the note-on.
+            // text goes to the syllable opened by the note-on. A syllable that has text already (the
+            // next lyric comes before its note is released) ends at this lyric's tick.
+            if ( _currentLyric != null && _currentLyric.Lyric.Length != 0 )
+                AddLyric( lyricMetaEvent.Tick );
             if ( _currentLyric == null )
                 _currentLyric = new TimedLyric( lyricMetaEvent );
             else
