@@ -131,17 +131,17 @@ namespace IxnoRa.SmfToAssLibrary
                     long unitStartTick = Math.Max(u.Timings.Start - this._options.WipeTimingByTick + this._options.OffsetByTick, 0);
                     long unitStartTime = Math.Max(this._ranges.GetTime(unitStartTick) / 10000 - this._options.WipeTimingByTime + this._options.OffsetByTime, 0);
                     // If a syllable starts at or before the current progress (an overlap), no gap
-                    // is written. The progress then jumps to the syllable start, so overlapping
-                    // time is not counted twice.
+                    // is written. The progress then stays where it is and the syllable's \K runs
+                    // from there and is never negative, so overlapping time is not counted twice.
                     if (unitStartTime > timeProgress)
                     {
                         this._writer.Write("{{\\K{0}}}", unitStartTime - timeProgress);
                     }
-                    timeProgress = unitStartTime;
+                    timeProgress = Math.Max(timeProgress, unitStartTime);
                     long unitEndTick = Math.Max(u.Timings.End - this._options.WipeTimingByTick + this._options.OffsetByTick, 0);
                     // 100nanosec to 10msecに変換、小数点切り上げ
-                    long unitEndTime = Math.Max((this._ranges.GetTime(unitEndTick) + 9999) / 10000 - this._options.WipeTimingByTime + this._options.OffsetByTime, 0);
-                    this._writer.Write("{{\\K{0}}}{1}", unitEndTime - unitStartTime, u.Lyric.Text);
+                    long unitEndTime = Math.Max((this._ranges.GetTime(unitEndTick) + 9999) / 10000 - this._options.WipeTimingByTime + this._options.OffsetByTime, timeProgress);
+                    this._writer.Write("{{\\K{0}}}{1}", unitEndTime - timeProgress, u.Lyric.Text);
                     timeProgress = unitEndTime;
                 }
                 this._writer.WriteLine();

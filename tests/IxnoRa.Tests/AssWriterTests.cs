@@ -19,7 +19,7 @@ namespace IxnoRa.Tests
         }
 
         [Fact]
-        public void StartTimesPushedBelowZeroByTheOffsetsAreClamped()
+        public void StartTimesPushedBelowZeroAreClampedAndOverlapsAreNotCountedTwice()
         {
             // No tempo event: 600000 us a quarter, so 480 ticks are 60 centiseconds.
             TickRanges ranges = new TickRanges(new List<SetTempoMetaEvent>(), 480);
@@ -29,10 +29,10 @@ namespace IxnoRa.Tests
             StringWriter writer = new StringWriter();
             using (AssWriter assWriter = new AssWriter(ranges, writer, options, new[] { 1 }))
             {
-                assWriter.WriteTrack(new Track(1, new List<Pair<string, List<TimedLyric>>> { Unit("a", 240, 480), Unit("b", 720, 1200) }));
+                assWriter.WriteTrack(new Track(1, new List<Pair<string, List<TimedLyric>>> { Unit("a", 240, 480), Unit("b", 720, 1200), Unit("c", 1080, 1440) }));
             }
 
-            Assert.EndsWith("Dialogue: 0,0:00:00.00,0:00:01.10,Track01,,0000,0000,0000,,{\\K20}a{\\K30}{\\K60}b" + System.Environment.NewLine, writer.ToString());
+            Assert.EndsWith("Dialogue: 0,0:00:00.00,0:00:01.40,Track01,,0000,0000,0000,,{\\K20}a{\\K30}{\\K60}b{\\K30}c" + System.Environment.NewLine, writer.ToString());
         }
 
         [Fact]
