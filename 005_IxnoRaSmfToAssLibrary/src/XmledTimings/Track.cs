@@ -127,7 +127,7 @@ namespace IxnoRa.SmfToAssLibrary.XmledTimings
 
                 foreach ( Line line in _lines )
                 {
-                    if ( result.Count > 0 )
+                    if ( line != _lines[0] )
                         result.Add( new Pair<string, List<TimedLyric>>( "\n", new List<TimedLyric>() ) );
 
                     result.AddRange( line.Pairs );
