@@ -2,7 +2,7 @@ using IxnoRa.SmfLibraries.IO;
 
 namespace IxnoRa.SmfLibraries.Events.MetaEvents {
 	public sealed class InstrumentalMetaEvent: TextMetaEventBase {
-		public new const byte   EventType   = 0x04;
+		public const byte   EventType   = 0x04;
 		public const string EventName   = "楽器名";
 
 		internal InstrumentalMetaEvent(long tick, byte[] data): base(tick, EventName, EventType, data) {

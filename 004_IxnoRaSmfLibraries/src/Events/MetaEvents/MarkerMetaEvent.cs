@@ -2,7 +2,7 @@ using IxnoRa.SmfLibraries.IO;
 
 namespace IxnoRa.SmfLibraries.Events.MetaEvents {
 	public sealed class MarkerMetaEvent: TextMetaEventBase {
-		public new const byte   EventType   = 0x06;
+		public const byte   EventType   = 0x06;
 		public const string EventName   = "マーカー";
 
 		internal MarkerMetaEvent(long tick, byte[] data): base(tick, EventName, EventType, data) {

@@ -40,19 +40,19 @@ namespace IxnoRa.SmfLibraries.Events.MetaEvents {
 				}
 				return new SequenceNumberMetaEvent(tick, data);
 
-			case 0x01:
+			case TextMetaEvent.EventType:
 				return new TextMetaEvent(tick, data);
-			case 0x02:
+			case CopyrightMetaEvent.EventType:
 				return new CopyrightMetaEvent(tick, data);
-			case 0x03:
+			case TrackNameMetaEvent.EventType:
 				return new TrackNameMetaEvent(tick, data);
 			case InstrumentalMetaEvent.EventType:
 				return new InstrumentalMetaEvent(tick, data);
-			case 0x05:
+			case LyricMetaEvent.EventType:
 				return new LyricMetaEvent(tick, data);
 			case MarkerMetaEvent.EventType:
 				return new MarkerMetaEvent(tick, data);
-			case 0x07:
+			case CuePointMetaEvent.EventType:
 				return new CuePointMetaEvent(tick, data);
 
 			case MidiChannelPrefixMetaEvent.EventType:
@@ -64,11 +64,11 @@ namespace IxnoRa.SmfLibraries.Events.MetaEvents {
 				}
 				return new MidiChannelPrefixMetaEvent(tick, data);
 
-			case 0x2F:
-				if (data.Length != 0) {
+			case EndOfTrackMetaEvent.EventType:
+				if (data.Length != EndOfTrackMetaEvent.EventLength) {
 					throw new NotSupportedException(string.Format(
 						"{0}メタイベントのデータ長は{1}バイトでなければなりません。",
-						"トラック終端", 0)
+						EndOfTrackMetaEvent.EventName, EndOfTrackMetaEvent.EventLength)
 					);
 				}
 				return new EndOfTrackMetaEvent(tick);
@@ -81,19 +81,19 @@ namespace IxnoRa.SmfLibraries.Events.MetaEvents {
 					);
 				}
 				return new SetTempoMetaEvent(tick, data);
-			case 0x58:
-				if (data.Length != 4) {
+			case BeatMetaEvent.EventType:
+				if (data.Length != BeatMetaEvent.EventLength) {
 					throw new NotSupportedException(string.Format(
 						"{0}メタイベントのデータ長は{1}バイトでなければなりません。",
-						"拍子", 4)
+						BeatMetaEvent.EventName, BeatMetaEvent.EventLength)
 					);
 				}
 				return new BeatMetaEvent(tick, data);
-			case 0x59:
-				if (data.Length != 2) {
+			case TonalityMetaEvent.EventType:
+				if (data.Length != TonalityMetaEvent.EventLength) {
 					throw new NotSupportedException(string.Format(
 						"{0}メタイベントのデータ長は{1}バイトでなければなりません。",
-						"調", 2)
+						TonalityMetaEvent.EventName, TonalityMetaEvent.EventLength)
 					);
 				}
 				return new TonalityMetaEvent(tick, data);

@@ -82,7 +82,7 @@ namespace IxnoRa.SmfLibraries.Events.MetaEvents
         /// <returns>イベントの内容を表す文字列。</returns>
         public override string ToString()
         {
-            return string.Format("調 ({0})", _keyName);
+            return string.Format("{0} ({1})", EventName, _keyName);
         }
 
         #endregion
