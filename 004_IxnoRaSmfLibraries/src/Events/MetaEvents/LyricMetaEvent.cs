@@ -47,7 +47,7 @@ namespace IxnoRa.SmfLibraries.Events.MetaEvents
         /// <param name="visitor">訪問者を表す<see cref="ISmfEventVisitor"/>を指定します。</param>
         public override void Accept(ISmfEventVisitor visitor)
         {
-            ((IMetaEventVisitor)visitor).Visit(this);
+            visitor.Visit(this);
         }
 
         #endregion

@@ -13,7 +13,7 @@ namespace IxnoRa.SmfLibraries.Events.MetaEvents {
 		}
 
 		public override void Accept(ISmfEventVisitor visitor) {
-			((IMetaEventVisitor)visitor).Visit(this);
+			visitor.Visit(this);
 		}
 	}
 

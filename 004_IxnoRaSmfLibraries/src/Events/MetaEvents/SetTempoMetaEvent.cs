@@ -20,7 +20,7 @@ namespace IxnoRa.SmfLibraries.Events.MetaEvents {
 		}
 
 		public override void Accept(ISmfEventVisitor visitor) {
-			((IMetaEventVisitor)visitor).Visit(this);
+			visitor.Visit(this);
 		}
 
 		public override string ToString() {

@@ -24,7 +24,7 @@ namespace IxnoRa.SmfLibraries.Events.MidiEvents {
 		}
 
 		public override void Accept(ISmfEventVisitor visitor) {
-			((IMidiEventVisitor)visitor).Visit(this);
+			visitor.Visit(this);
 		}
 
 		internal static NoteOffEvent LoadFrom(byte status, long tick, BinaryReaderEx reader) {

@@ -22,7 +22,7 @@ namespace IxnoRa.SmfLibraries.Events.MidiEvents {
 		}
 
 		public override void Accept(ISmfEventVisitor visitor) {
-			((IMidiEventVisitor)visitor).Visit(this);
+			visitor.Visit(this);
 		}
 
 		/// <summary>

@@ -62,7 +62,7 @@ namespace IxnoRa.SmfLibraries.Events.MidiEvents
         /// <param name="visitor">訪問者を表す<see cref="ISmfEventVisitor"/>を指定します。</param>
         public override void Accept(ISmfEventVisitor visitor)
         {
-            ((IMidiEventVisitor)visitor).Visit(this);
+            visitor.Visit(this);
         }
 
         #endregion

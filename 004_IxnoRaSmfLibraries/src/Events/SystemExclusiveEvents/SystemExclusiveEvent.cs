@@ -22,7 +22,7 @@ namespace IxnoRa.SmfLibraries.Events.SystemExclusiveEvents {
 		}
 
 		public override void Accept(ISmfEventVisitor visitor) {
-			((ISysExEventVisitor)visitor).Visit(this);
+			visitor.Visit(this);
 		}
 
 		internal static bool IsSystemExclusiveStatusCode(byte status) {
