@@ -7,8 +7,7 @@ namespace IxnoRa.SmfLibraries {
 		public static TickRanges ConvertToMicroSeconds(SmfFile inputFile) {
             var visitor = new SetTempoVisitor();
 		    var tempoEvents = visitor.GetTempoEvents(inputFile);
-            var tmp = new TickRanges(tempoEvents, inputFile.Division);
-		    return tmp;
+		    return new TickRanges(tempoEvents, inputFile.Division);
 		}
 
 		// テンポイベント一覧を取得するだけの訪問者

@@ -71,8 +71,7 @@ namespace IxnoRa.SmfLibraries.Events.MidiEvents
 
         internal static ChannelPressureEvent LoadFrom(byte status, long tick, BinaryReaderEx reader)
         {
-            var data = reader.ReadByte();
-            return new ChannelPressureEvent(status, tick, data);
+            return new ChannelPressureEvent(status, tick, reader.ReadByte());
         }
 
         #endregion

@@ -71,8 +71,7 @@ namespace IxnoRa.SmfLibraries.Events.MidiEvents
 
         internal static ProgramChangeEvent LoadFrom(byte status, long tick, BinaryReaderEx reader)
         {
-            var data = reader.ReadByte();
-            return new ProgramChangeEvent(status, tick, data);
+            return new ProgramChangeEvent(status, tick, reader.ReadByte());
         }
 
         #endregion
