@@ -37,11 +37,11 @@ namespace IxnoRa.SmfToAss
             Console.WriteLine("\"{0}\"を処理しています。", fileInfo.FullName);
 
             SmfFile smfFile;
-            TimedLyricPerFile lyricFile;
+            TimedLyricPerFile timedLyrics;
             using (Stream stream = fileInfo.OpenRead())
             {
                 smfFile = new SmfFile(stream);
-                lyricFile = TimedLyricPerFile.Create(smfFile);
+                timedLyrics = TimedLyricPerFile.Create(smfFile);
             }
             XmlIO io = new XmlIO(smfFile.Ranges);
             FileInfo xmlInfo = new FileInfo(Path.ChangeExtension(fileInfo.FullName, ".xml"));
@@ -58,9 +58,9 @@ namespace IxnoRa.SmfToAss
 
             // Track numbers passed to the writer are 1-based and include only tracks with lyrics.
             List<int> targetTrackNumbers = new List<int>();
-            for (int trackNumber = 0; trackNumber < lyricFile.Count; ++trackNumber)
+            for (int trackNumber = 0; trackNumber < timedLyrics.Count; ++trackNumber)
             {
-                if (lyricFile[trackNumber].Count > 0)
+                if (timedLyrics[trackNumber].Count > 0)
                 {
                     targetTrackNumbers.Add(trackNumber + 1);
                 }
@@ -68,10 +68,10 @@ namespace IxnoRa.SmfToAss
 
             using (AssWriter assWriter = new AssWriter(smfFile.Ranges, assInfo.Create(), io.Options, targetTrackNumbers.ToArray()))
             {
-                for (int trackNumber = 0; trackNumber < lyricFile.Count; ++trackNumber)
+                for (int trackNumber = 0; trackNumber < timedLyrics.Count; ++trackNumber)
                 {
                     Console.WriteLine("\tトラック{0}を処理中...", trackNumber + 1);
-                    TimedLyricPerTrack track = lyricFile[trackNumber];
+                    TimedLyricPerTrack track = timedLyrics[trackNumber];
                     if (track.Count > 0)
                     {
                         WriteTimingText(fileInfo, smfFile, trackNumber, track);
@@ -125,9 +125,9 @@ namespace IxnoRa.SmfToAss
                         List<Pair<string, List<TimedLyric>>> correspondingParts = DiffResultToTimedStrings(result);
 
                         Console.WriteLine("\t\t出力中...");
-                        Track xml = new Track(trackNumber + 1, correspondingParts);
-                        assWriter.WriteTrack(xml);
-                        io.AddTrack(xml);
+                        Track xmledTrack = new Track(trackNumber + 1, correspondingParts);
+                        assWriter.WriteTrack(xmledTrack);
+                        io.AddTrack(xmledTrack);
                     }
                 }
             }
@@ -175,9 +175,9 @@ namespace IxnoRa.SmfToAss
             }
             if (previousTiming != null && previousText.Length > 0)
             {
-                List<TimedLyric> list2 = new List<TimedLyric>();
-                list2.Add(previousTiming);
-                timings.Add(new Pair<string, List<TimedLyric>>(previousText.ToString(), list2));
+                List<TimedLyric> list = new List<TimedLyric>();
+                list.Add(previousTiming);
+                timings.Add(new Pair<string, List<TimedLyric>>(previousText.ToString(), list));
             }
         }
 
@@ -344,7 +344,7 @@ namespace IxnoRa.SmfToAss
             {
                 return results;
             }
-            int[] hosaScore = new int[ratios.Length];
+            int[] excessScore = new int[ratios.Length];
             int count = 0;
             for (int index = 0; index < ratios.Length; ++index)
             {
@@ -356,13 +356,13 @@ namespace IxnoRa.SmfToAss
                 // reduction and no lettered part drops to zero through rounding.
                 if (results[index] == 1)
                 {
-                    hosaScore[index] = int.MinValue;
+                    excessScore[index] = int.MinValue;
                 }
                 else
                 {
                     // Score is the rounding excess scaled by ratioTotal; the part that gained most
                     // from rounding up gives a unit back first.
-                    hosaScore[index] = results[index] * ratioTotal - total * ratios[index];
+                    excessScore[index] = results[index] * ratioTotal - total * ratios[index];
                 }
                 count += results[index];
             }
@@ -374,7 +374,7 @@ namespace IxnoRa.SmfToAss
                 for (int compIndex = 1; compIndex < results.Length; ++compIndex)
                 {
                     // The >= makes ties go to the later index.
-                    if (hosaScore[compIndex] >= hosaScore[selectedIndex])
+                    if (excessScore[compIndex] >= excessScore[selectedIndex])
                     {
                         selectedIndex = compIndex;
                     }
@@ -382,13 +382,13 @@ namespace IxnoRa.SmfToAss
                 --results[selectedIndex];
                 if (results[selectedIndex] == 1)
                 {
-                    hosaScore[selectedIndex] = int.MinValue;
+                    excessScore[selectedIndex] = int.MinValue;
                 }
                 else
                 {
                     // Removing one unit lowers the excess by exactly ratioTotal in the same scaled
                     // units.
-                    hosaScore[selectedIndex] -= ratioTotal;
+                    excessScore[selectedIndex] -= ratioTotal;
                 }
                 --count;
             }
@@ -396,7 +396,7 @@ namespace IxnoRa.SmfToAss
         }
         #endregion
 
-        private static double GetCount(DiffResult<char, Pair<TimedLyric, int>> result)
+        private static double GetRatio(DiffResult<char, Pair<TimedLyric, int>> result)
         {
             return result.Ratio;
         }

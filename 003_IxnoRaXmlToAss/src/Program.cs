@@ -8,8 +8,8 @@ namespace IxnoRa.XmlToAss {
 	class Program {
 		static void Main(string[] args) {
 			try {
-				foreach (string son in args) {
-					MainProcess(son);
+				foreach (string fileName in args) {
+					MainProcess(fileName);
 				}
 			} catch(Exception e) {
 				Console.Error.WriteLine(e);
@@ -26,13 +26,13 @@ namespace IxnoRa.XmlToAss {
 			XmlIO xmlIO = new IxnoRa.SmfToAssLibrary.XmlIO(xmlDocument);
 			// Distinct track numbers in first-seen order; the writer needs them all before any
 			// track is written.
-			List<int> channels = new List<int>();
+			List<int> trackNumbers = new List<int>();
 			foreach (IxnoRa.SmfToAssLibrary.XmledTimings.Track track in xmlIO) {
-				if (!channels.Contains(track.Number)) {
-					channels.Add(track.Number);
+				if (!trackNumbers.Contains(track.Number)) {
+					trackNumbers.Add(track.Number);
 				}
 			}
-			using (IxnoRa.SmfToAssLibrary.AssWriter assWriter = new IxnoRa.SmfToAssLibrary.AssWriter(xmlIO.Ranges, Path.ChangeExtension(fileName, ".ass"), xmlIO.Options, channels.ToArray())) {
+			using (IxnoRa.SmfToAssLibrary.AssWriter assWriter = new IxnoRa.SmfToAssLibrary.AssWriter(xmlIO.Ranges, Path.ChangeExtension(fileName, ".ass"), xmlIO.Options, trackNumbers.ToArray())) {
 				foreach (IxnoRa.SmfToAssLibrary.XmledTimings.Track track in xmlIO) {
 					assWriter.WriteTrack(track);
 				}

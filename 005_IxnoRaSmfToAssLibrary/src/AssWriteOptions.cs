@@ -219,11 +219,11 @@ namespace IxnoRa.SmfToAssLibrary
             primaryColor.SetAttribute("Red",   (this.PrimaryColor % 256).ToString(CultureInfo.InvariantCulture));
             primaryColor.SetAttribute("Green", (this.PrimaryColor / 256 % 256).ToString(CultureInfo.InvariantCulture));
             primaryColor.SetAttribute("Blue",  (this.PrimaryColor / 256 / 256 % 256).ToString(CultureInfo.InvariantCulture));
-            XmlElement secondaryColorsecondaryColor = document.CreateElement("SecondaryColor");
-            answer.AppendChild(secondaryColorsecondaryColor);
-            secondaryColorsecondaryColor.SetAttribute("Red",   (this.SecondaryColor % 256).ToString(CultureInfo.InvariantCulture));
-            secondaryColorsecondaryColor.SetAttribute("Green", (this.SecondaryColor / 256 % 256).ToString(CultureInfo.InvariantCulture));
-            secondaryColorsecondaryColor.SetAttribute("Blue",  (this.SecondaryColor / 256 / 256 % 256).ToString(CultureInfo.InvariantCulture));
+            XmlElement secondaryColor = document.CreateElement("SecondaryColor");
+            answer.AppendChild(secondaryColor);
+            secondaryColor.SetAttribute("Red",   (this.SecondaryColor % 256).ToString(CultureInfo.InvariantCulture));
+            secondaryColor.SetAttribute("Green", (this.SecondaryColor / 256 % 256).ToString(CultureInfo.InvariantCulture));
+            secondaryColor.SetAttribute("Blue",  (this.SecondaryColor / 256 / 256 % 256).ToString(CultureInfo.InvariantCulture));
             XmlElement outlineColor = document.CreateElement("OutlineColor");
             answer.AppendChild(outlineColor);
             outlineColor.SetAttribute("Red",   (this.OutlineColor % 256).ToString(CultureInfo.InvariantCulture));

@@ -70,9 +70,9 @@ namespace IxnoRa.Utilities
             // on ties the first found stays.
             foreach (List<Pair<int, int>> route in routes)
             {
-                DiffResult<T, U> t = new DiffResult<T, U>(x, y, route);
-                if (result == null || result.Ratio < t.Ratio)
-                    result = t;
+                DiffResult<T, U> candidate = new DiffResult<T, U>(x, y, route);
+                if (result == null || result.Ratio < candidate.Ratio)
+                    result = candidate;
             }
 
             return result;

@@ -73,7 +73,7 @@ namespace IxnoRa.Utilities
                         pair.First >= x.Count || pair.Second >= y.Count)
                 {
                     AddSuccesses(x, y, nodes, successList);
-                    AddFailes(x, y, nodes, lastPos, pair);
+                    AddFailures(x, y, nodes, lastPos, pair);
                 }
 
                 // Excludes the end sentinel from the matches.
@@ -105,27 +105,27 @@ namespace IxnoRa.Utilities
         /// Collects elements strictly between two positions on each axis; bounds checks drop
         /// sentinel indices.
         /// </summary>
-        private static void AddFailes(IList<T> x, IList<U> y, List<DiffResultNode<T, U>> nodes, Pair<int, int> lastPos, Pair<int, int> pair)
+        private static void AddFailures(IList<T> x, IList<U> y, List<DiffResultNode<T, U>> nodes, Pair<int, int> lastPos, Pair<int, int> pair)
         {
-            List<T> failes_x = new List<T>();
-            List<U> failes_y = new List<U>();
+            List<T> failures_x = new List<T>();
+            List<U> failures_y = new List<U>();
 
             for (int i = lastPos.First + 1; i < pair.First; i++)
             {
                 if(i >= 0 && x.Count > i)
-                    failes_x.Add(x[i]);
+                    failures_x.Add(x[i]);
             }
 
             for (int i = lastPos.Second + 1; i < pair.Second; i++)
             {
                 if(i >= 0 && y.Count > i)
-                    failes_y.Add(y[i]);
+                    failures_y.Add(y[i]);
             }
 
             // Adjacent matches on one axis with a gap on the other still yield a block, empty on
             // one side; no gaps on either side yield nothing.
-            if(failes_x.Count > 0 || failes_y.Count > 0)
-                nodes.Add(new DiffResultNode<T, U>(false, failes_x, failes_y));
+            if(failures_x.Count > 0 || failures_y.Count > 0)
+                nodes.Add(new DiffResultNode<T, U>(false, failures_x, failures_y));
         }
 
         private static void AddSuccesses(IList<T> x, IList<U> y, List<DiffResultNode<T, U>> nodes, List<Pair<int, int>> successList)

@@ -32,11 +32,11 @@ namespace IxnoRa.SmfToAssLibrary.TimedLyrics
         /// <summary>
         /// Index is the zero-based position among the file's tracks.
         /// </summary>
-        public TimedLyricPerTrack this[ int number ]
+        public TimedLyricPerTrack this[ int index ]
         {
             get
             {
-                return _tracks[number];
+                return _tracks[index];
             }
         }
 

@@ -27,7 +27,7 @@ namespace IxnoRa.SmfLibraries.Events.MetaEvents
             _numerator = data[0];
             _denominator = 1 << data[1];
             _clocksPerMidiCount = data[2];
-            _thirtySecondNoteCountPerquarterNote = data[3];
+            _thirtySecondNoteCountPerQuarterNote = data[3];
         }
 
         #endregion
@@ -52,7 +52,7 @@ namespace IxnoRa.SmfLibraries.Events.MetaEvents
         /// <summary>
         /// MIDIのクォーター・ノートの32分音符が何個分になるかを取得します。
         /// </summary>
-        public int ThirtySecondNoteCountPerQuarterNote { get { return _thirtySecondNoteCountPerquarterNote; } }
+        public int ThirtySecondNoteCountPerQuarterNote { get { return _thirtySecondNoteCountPerQuarterNote; } }
 
         #endregion
 
@@ -61,7 +61,7 @@ namespace IxnoRa.SmfLibraries.Events.MetaEvents
         private readonly int _numerator;
         private readonly int _denominator;
         private readonly int _clocksPerMidiCount;
-        private readonly int _thirtySecondNoteCountPerquarterNote;
+        private readonly int _thirtySecondNoteCountPerQuarterNote;
 
         #endregion
 
@@ -87,7 +87,7 @@ namespace IxnoRa.SmfLibraries.Events.MetaEvents
         public override string ToString()
         {
             return string.Format("{0} ({1}/{2}拍子, {3}MIDIカウント/メトロノーム1カウント, 32分音符×{4}=4分音符",
-                EventName, _numerator, _denominator, _clocksPerMidiCount, _thirtySecondNoteCountPerquarterNote);
+                EventName, _numerator, _denominator, _clocksPerMidiCount, _thirtySecondNoteCountPerQuarterNote);
         }
 
         #endregion
