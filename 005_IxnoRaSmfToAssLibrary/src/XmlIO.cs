@@ -60,11 +60,11 @@ namespace IxnoRa.SmfToAssLibrary
             {
                 switch (node.Name)
                 {
-                    case "Options":
+                    case AssWriteOptions.ElementName:
                         this._options = new AssWriteOptions(node);
                         break;
 
-                    case "Track":
+                    case Track.ElementName:
                         this._tracks.Add(new Track(node));
                         break;
 

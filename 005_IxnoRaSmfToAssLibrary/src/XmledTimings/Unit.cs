@@ -39,8 +39,8 @@ namespace IxnoRa.SmfToAssLibrary.XmledTimings
             if ( element.Name != ElementName )
                 throw new ArgumentException( string.Empty, "element" );
 
-            _lyric = new Lyric( element["Lyric"] );
-            _timings = new TimingCollection( element["Timings"] );
+            _lyric = new Lyric( element[Lyric.ElementName] );
+            _timings = new TimingCollection( element[TimingCollection.ElementName] );
         }
 
         public Lyric Lyric
