@@ -409,7 +409,7 @@ namespace IxnoRa.SmfToAss
             {
                 foreach (TimedLyric timing in track)
                 {
-                    // GetTime appears to yield 100-ns units; dividing by 10000 gives hundredths of
+                    // GetTime yields microseconds; dividing by 10000 gives hundredths of
                     // a second. Start is rounded down and end up so each span covers the whole
                     // syllable.
                     long startTime = smfFile.Ranges.GetTime(timing.StartTime) / 10000;

@@ -94,11 +94,11 @@ namespace IxnoRa.SmfToAssLibrary
                 // Shifting a line earlier can push its start before zero, so both the tick and the
                 // time are clamped at 0. The end is never clamped.
                 long startTick = Math.Max(line.Start - this._options.ShowTimingByTick + this._options.OffsetByTick, 0);
-                // GetTime returns 100-nanosecond units, and dividing by 10000 gives ASS
+                // GetTime returns microseconds, and dividing by 10000 gives ASS
                 // centiseconds, truncated. For example, 12345678 becomes 1234, which is 12.34 s.
                 long startTime = Math.Max(this._ranges.GetTime(startTick) / 10000 - this._options.ShowTimingByTime + this._options.OffsetByTime, 0);
                 long endTick = line.End + this._options.HideTimingByTick + this._options.OffsetByTick;
-                // 100nanosec to 10msecに変換、小数点切り上げ
+                // microsec to 10msecに変換、小数点切り上げ
                 long endTime = (this._ranges.GetTime(endTick) + 9999) / 10000 + this._options.HideTimingByTime + this._options.OffsetByTime;
                 // Converts centiseconds to H:MM:SS.CC. For example, 372345 gives 1:02:03.45. Hours
                 // are not padded.
@@ -139,7 +139,7 @@ namespace IxnoRa.SmfToAssLibrary
                     }
                     timeProgress = Math.Max(timeProgress, unitStartTime);
                     long unitEndTick = Math.Max(u.Timings.End - this._options.WipeTimingByTick + this._options.OffsetByTick, 0);
-                    // 100nanosec to 10msecに変換、小数点切り上げ
+                    // microsec to 10msecに変換、小数点切り上げ
                     long unitEndTime = Math.Max((this._ranges.GetTime(unitEndTick) + 9999) / 10000 - this._options.WipeTimingByTime + this._options.OffsetByTime, timeProgress);
                     this._writer.Write("{{\\K{0}}}{1}", unitEndTime - timeProgress, u.Lyric.Text);
                     timeProgress = unitEndTime;

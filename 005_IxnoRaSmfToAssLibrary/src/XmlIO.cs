@@ -9,12 +9,12 @@ using IxnoRa.SmfToAssLibrary.XmledTimings;
 namespace IxnoRa.SmfToAssLibrary
 {
     /// <summary>
-    /// .mmfファイルの入出力を行うクラスです。
+    /// .xmlファイルの入出力を行うクラスです。
     /// </summary>
     public class XmlIO : IEnumerable<Track>
     {
         /// <summary>
-        /// XML文書においてMMFを表す要素の名前です。
+        /// XML文書のルート要素の名前です。
         /// </summary>
         public const string ElementName = "SmfToAss";
         /// <summary>
@@ -150,7 +150,7 @@ namespace IxnoRa.SmfToAssLibrary
         }
 
         /// <summary>
-        /// このオブジェクトの表現するMMF文書を返します。
+        /// このオブジェクトの表現するXML文書を返します。
         /// </summary>
         public XmlDocument GetDocument()
         {
