@@ -5,6 +5,7 @@ using System.IO;
 namespace IxnoRa.XmlToAss {
 	using IxnoRa.SmfLibraries;
 	using IxnoRa.SmfToAssLibrary;
+	using IxnoRa.SmfToAssLibrary.XmledTimings;
 	class Program {
 		static void Main(string[] args) {
 			try {
@@ -15,7 +16,7 @@ namespace IxnoRa.XmlToAss {
 				Console.Error.WriteLine(e);
 				// Waits for a key press so the error stays visible when the console window would
 				// otherwise close; one failing file stops all remaining files.
-				System.Console.ReadLine();
+				Console.ReadLine();
 			}
 		}
 		static void MainProcess(string fileName) {
@@ -23,17 +24,17 @@ namespace IxnoRa.XmlToAss {
 			// No resolver, so external DTDs and entities are never fetched while loading.
 			xmlDocument.XmlResolver = null;
 			xmlDocument.Load(fileName);
-			XmlIO xmlIO = new IxnoRa.SmfToAssLibrary.XmlIO(xmlDocument);
+			XmlIO xmlIO = new XmlIO(xmlDocument);
 			// Distinct track numbers in first-seen order; the writer needs them all before any
 			// track is written.
 			List<int> trackNumbers = new List<int>();
-			foreach (IxnoRa.SmfToAssLibrary.XmledTimings.Track track in xmlIO) {
+			foreach (Track track in xmlIO) {
 				if (!trackNumbers.Contains(track.Number)) {
 					trackNumbers.Add(track.Number);
 				}
 			}
-			using (IxnoRa.SmfToAssLibrary.AssWriter assWriter = new IxnoRa.SmfToAssLibrary.AssWriter(xmlIO.Ranges, Path.ChangeExtension(fileName, ".ass"), xmlIO.Options, trackNumbers.ToArray())) {
-				foreach (IxnoRa.SmfToAssLibrary.XmledTimings.Track track in xmlIO) {
+			using (AssWriter assWriter = new AssWriter(xmlIO.Ranges, Path.ChangeExtension(fileName, ".ass"), xmlIO.Options, trackNumbers.ToArray())) {
+				foreach (Track track in xmlIO) {
 					assWriter.WriteTrack(track);
 				}
 			}

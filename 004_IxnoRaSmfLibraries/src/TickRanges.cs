@@ -73,7 +73,7 @@ namespace IxnoRa.SmfLibraries {
 				return;
 			}
 
-			var tempoList = new List<IxnoRa.SmfLibraries.Events.MetaEvents.SetTempoMetaEvent>(collection);
+			var tempoList = new List<SetTempoMetaEvent>(collection);
 			var startList = new List<long>();
 			foreach (var tempo in tempoList) {
 				startList.Add(tempo.Tick);

@@ -73,7 +73,7 @@ namespace IxnoRa.SmfToAssLibrary
                         // TickToTime holds the TickRanges binary serialization as Base64, written
                         // the same way by GetDocument. Malformed Base64 throws FormatException.
                         MemoryStream stream = new MemoryStream(Convert.FromBase64String(node.InnerText));
-                        this._ranges = IxnoRa.SmfLibraries.TickRanges.DeserializeFrom(stream);
+                        this._ranges = TickRanges.DeserializeFrom(stream);
                         break;
                     default:
                         break;

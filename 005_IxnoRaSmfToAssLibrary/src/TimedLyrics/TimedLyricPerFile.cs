@@ -108,7 +108,7 @@ namespace IxnoRa.SmfToAssLibrary.TimedLyrics
     /// </summary>
     class TimedLyricPerFileVisitor : IxnoRa.SmfLibraries.Events.SmfEventVisitor
     {
-        System.Collections.Generic.List<TimedLyricPerTrack> _tracks;
+        List<TimedLyricPerTrack> _tracks;
 
         public TimedLyricPerFileVisitor()
         {

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using IxnoRa.SmfLibraries;
 using IxnoRa.SmfLibraries.Events;
 using IxnoRa.SmfLibraries.Events.MetaEvents;
+using IxnoRa.SmfLibraries.Events.MidiEvents;
 
 namespace IxnoRa.SmfToAssLibrary.TimedLyrics
 {
@@ -104,9 +105,9 @@ namespace IxnoRa.SmfToAssLibrary.TimedLyrics
     /// </summary>
     sealed class TimedLyricPerTrackVisitor : SmfEventVisitor
     {
-        System.Collections.Generic.List<TimedLyric> _lyrics;
+        List<TimedLyric> _lyrics;
         TimedLyric _currentLyric;
-        IxnoRa.SmfLibraries.Events.MidiEvents.NoteOnEvent _lastNoteOn;
+        NoteOnEvent _lastNoteOn;
 
         public TimedLyricPerTrackVisitor()
         {
@@ -177,7 +178,7 @@ namespace IxnoRa.SmfToAssLibrary.TimedLyrics
         /// Only a release of the key most recently pressed ends the syllable; releases of other
         /// keys in a chord are ignored.
         /// </summary>
-        private void NoteOff( SmfLibraries.Events.MidiEvents.NoteEventBase noteEvent )
+        private void NoteOff( NoteEventBase noteEvent )
         {
             if ( _lastNoteOn == null )
                 return;
@@ -187,14 +188,14 @@ namespace IxnoRa.SmfToAssLibrary.TimedLyrics
             AddLyric( noteEvent.Tick );
         }
 
-        public override void Visit( IxnoRa.SmfLibraries.Events.MidiEvents.NoteOffEvent noteOffEvent )
+        public override void Visit( NoteOffEvent noteOffEvent )
         {
             base.Visit( noteOffEvent );
 
             NoteOff( noteOffEvent );
         }
 
-        public override void Visit( IxnoRa.SmfLibraries.Events.MidiEvents.NoteOnEvent noteOnEvent )
+        public override void Visit( NoteOnEvent noteOnEvent )
         {
             base.Visit( noteOnEvent );
 
